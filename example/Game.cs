@@ -106,8 +106,60 @@ public static class Game
             case "Select":
                 New("选择关卡").AddComponent<选择关卡>();
                 break;
+            case "begin":
+                Begin();
+                break;
         }
     }
+
+    static void Begin()
+    {
+        New("GameCenter").AddComponent<GameCenter>().计时 = Label("计时");
+        GameObject menu = New("菜单");
+        BaseUi ui = menu.AddComponent<BaseUi>();
+        ui.Gameover = ui.GamePass = true;
+        Panel(menu.transform, "暂停", 3);
+        Panel(menu.transform, "失败", 2);
+        Panel(menu.transform, "过关", 2);
+        GameObject boy = New("童子");
+        Rigidbody2D body = boy.AddComponent<Rigidbody2D>();
+        body.mass = 5;
+        body.gravityScale = 4;
+        boy.AddComponent<Player>();
+        New("身体", 0, 1, boy.transform);
+        Leg(boy.transform, "右腿", false);
+        Leg(boy.transform, "左腿", true);
+        New("年兽", -10).AddComponent<年兽>();
+        New("Main Camera").AddComponent<镜头>();
+        New("老房子", 25);
+        GameObject ground = New("地面");
+        ground.tag = "Ground";
+        ground.AddComponent<Collider2D>();
+    }
+
+    /// <summary>A menu panel, inactive, whose child <paramref name="slot"/> holds the time Text.</summary>
+    static void Panel(Transform menu, string name, int slot)
+    {
+        Transform panel = New(name, 0, 0, menu, false).transform;
+        for (int i = 0; i < slot; i++)
+        {
+            New("按钮" + i, 0, 0, panel);
+        }
+        Label("时间", New("时间框", 0, 0, panel).transform);
+    }
+
+    /// <summary>A thigh resting at -50 whose grandchild, the lower leg, is a trigger with leg.</summary>
+    static void Leg(Transform boy, string name, bool left)
+    {
+        GameObject thigh = New(name, 0, 0.5f, boy);
+        thigh.transform.localEulerAngles = new Vector3(0, 0, -50);
+        GameObject shin = New("小腿", 0, 0, New("膝", 0, -0.3f, thigh.transform).transform);
+        shin.AddComponent<Collider2D>().isTrigger = true;
+        shin.AddComponent<leg>().left = left;
+    }
+
+    static Text Label(string name, Transform parent = null, bool active = true) =>
+        Place(new GameObject(name, typeof(RectTransform), typeof(Text)), 0, 0, parent, active).GetComponent<Text>();
 
     static GameObject New(string name, float x = 0, float y = 0, Transform parent = null, bool active = true) =>
         Place(new GameObject(name), x, y, parent, active);

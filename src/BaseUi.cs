@@ -57,6 +57,7 @@ public class BaseUi : MonoBehaviour
     }
     public void Escape()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("Select");
     }
 }

@@ -87,28 +87,30 @@ public class Player : MonoBehaviour
     }
     void Update()
     {
-        if(Input.GetKeyDown(KeyCode.Q))
+        if(Input.GetKeyDown(KeyCode.Q) || TouchRightpress)
 		{
             Rightup = true;
 		}
-        if (Input.GetKeyDown(KeyCode.W))
+        if (Input.GetKeyDown(KeyCode.W) || TouchLeftpress)
         {
             Leftup = true;
         }
-        if (Input.GetKey(KeyCode.Q))
+        if (Input.GetKey(KeyCode.Q) || TouchRightpress)
 		{
             RightLegUp();
 		}
-        if(Input.GetKeyUp(KeyCode.Q))
+        if(Input.GetKeyUp(KeyCode.Q) || TouchRightUp)
 		{
+            TouchRightUp = false;
             RightLegDown();
 		}
-        if (Input.GetKey(KeyCode.W))
+        if (Input.GetKey(KeyCode.W) || TouchLeftpress)
         {
             LeftLegUp();
         }
-        if (Input.GetKeyUp(KeyCode.W))
+        if (Input.GetKeyUp(KeyCode.W) || TouchLeftUp)
         {
+            TouchLeftUp = false;
             LeftLegDown();
         }
     }
