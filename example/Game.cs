@@ -6,6 +6,7 @@
 //   wait SECONDS                 plays frames for that long
 //   show                         prints the scene, each active object with its position, texts and sprites
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -109,6 +110,12 @@ public static class Game
             case "begin":
                 Begin();
                 break;
+            case "第二关":
+                LevelTwo();
+                break;
+            case "twopass":
+                New("进入正式关").AddComponent<进入正式关>();
+                break;
         }
     }
 
@@ -135,6 +142,46 @@ public static class Game
         GameObject ground = New("地面");
         ground.tag = "Ground";
         ground.AddComponent<Collider2D>();
+    }
+
+    static void LevelTwo()
+    {
+        GameObject arm = New("手", 0, -3);
+        arm.transform.localEulerAngles = new Vector3(0, 0, -75);
+        arm.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        New("胳膊", 0, 1, arm.transform);
+        New("鞭炮", 0, 2, arm.transform);
+        手 hand = arm.AddComponent<手>();
+        hand.boomfx = Prefab("爆炸");
+        GameObject vat = Prefab("破水缸");
+        vat.AddComponent<水缸>();
+        for (int i = 0; i < 5; i++)
+        {
+            New("碎片" + i, 0, 0, vat.transform).AddComponent<Rigidbody2D>();
+        }
+        GameObject barrel = Prefab("破木桶");
+        barrel.AddComponent<飞桶>();
+        GameObject dung = Prefab("破牛粪");
+        dung.AddComponent<粪便>().s粪便 = New("s粪便", 0, 0, dung.transform, false);
+        hand.所有物品 = new List<目标物>
+        {
+            Target("水缸", 5, -3, vat), Target("木桶", 9, -2, barrel), Target("牛粪", 13, -1, dung),
+        };
+        hand.所有物品[2].屏粪 = New("屏粪", 0, 0, null, false);
+    }
+
+    static 目标物 Target(string name, float x, float y, GameObject broken)
+    {
+        目标物 target = New(name, x, y).AddComponent<目标物>();
+        target.破坏的样子 = broken;
+        return target;
+    }
+
+    static GameObject Prefab(string name)
+    {
+        GameObject prefab = New(name);
+        Host.Prefab(prefab);
+        return prefab;
     }
 
     /// <summary>A menu panel, inactive, whose child <paramref name="slot"/> holds the time Text.</summary>
