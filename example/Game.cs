@@ -116,6 +116,9 @@ public static class Game
             case "twopass":
                 New("进入正式关").AddComponent<进入正式关>();
                 break;
+            case "第三关":
+                LevelThree();
+                break;
         }
     }
 
@@ -168,6 +171,27 @@ public static class Game
             Target("水缸", 5, -3, vat), Target("木桶", 9, -2, barrel), Target("牛粪", 13, -1, dung),
         };
         hand.所有物品[2].屏粪 = New("屏粪", 0, 0, null, false);
+    }
+
+    static void LevelThree()
+    {
+        GameObject center = New("GameCenter3");
+        center.AddComponent<AudioSource>().clip = new AudioClip { name = "收钱" };
+        GameCenter3 game = center.AddComponent<GameCenter3>();
+        game.Hand = New("递红包的手", -5.95f, 0.09f);
+        game.Hand.transform.localPosition = new Vector3(-5.95f, 0.09f, -7.23f);
+        New("红包", 0.2f, 0, game.Hand.transform);
+        New("量点", 0, 0, game.Hand.transform);
+        // Her hand lies 0.3 past the end of the hand's path, on its line.
+        game.Woman = New("大妹", -1.5f, 0.5f);
+        game.Woman.AddComponent<Animator>();
+        game.Woman.AddComponent<大妹>();
+        New("大妹的手", -0.913f, 0.114f, game.Woman.transform);
+        game.完美 = Prefab("完美");
+        game.完美.AddComponent<完美>();
+        game.完美.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+        game.钱 = New("钱", 0, 0, null, false);
+        Label("钱数", game.钱.transform);
     }
 
     static 目标物 Target(string name, float x, float y, GameObject broken)
