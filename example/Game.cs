@@ -119,6 +119,9 @@ public static class Game
             case "第三关":
                 LevelThree();
                 break;
+            case "第四关":
+                LevelFour();
+                break;
         }
     }
 
@@ -192,6 +195,38 @@ public static class Game
         game.完美.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         game.钱 = New("钱", 0, 0, null, false);
         Label("钱数", game.钱.transform);
+    }
+
+    static void LevelFour()
+    {
+        AudioCenter audio = New("AudioCenter").AddComponent<AudioCenter>();
+        audio.Audios = new List<AudioClip> { new AudioClip { name = "7600" } };
+        GameObject broom = New("扫把", -6, 2);
+        broom.transform.localEulerAngles = new Vector3(0, 0, -6);
+        New("出口", 1, -1, broom.transform);
+        扫把 sweeper = broom.AddComponent<扫把>();
+        sweeper.audioSource = broom.AddComponent<AudioSource>();
+        sweeper.audioSource.clip = new AudioClip { name = "音乐" };
+        sweeper.rabish = new List<GameObject>();
+        foreach (string name in new[] { "瓜子皮", "果皮", "纸屑", "鞭炮屑" })
+        {
+            sweeper.rabish.Add(Prefab(name));
+            sweeper.rabish[sweeper.rabish.Count - 1].AddComponent<rubbish>();
+        }
+        sweeper.rabish.Add(Prefab("福"));
+        sweeper.rabish[4].AddComponent<福>();
+        sweeper.出现时间 = Enumerable.Range(0, 110).Select(i => 1 + i * 0.5f).ToList();
+        GameObject foot = New("脚", 4, -2);
+        foot.AddComponent<SpriteRenderer>();
+        jiao kicker = foot.AddComponent<jiao>();
+        kicker.state = new List<Sprite> { new Sprite { name = "脚" }, new Sprite { name = "踢" } };
+        kicker.highscore = Label("分数");
+        kicker.EndScore = Label("总分", null, false);
+        kicker.showscore = Prefab("加分");
+        kicker.AC = audio;
+        New("落点", 0, 0.5f, foot.transform);
+        New("踢点", 0, 0.5f, foot.transform);
+        New("垃圾桶", 8, 3);
     }
 
     static 目标物 Target(string name, float x, float y, GameObject broken)
