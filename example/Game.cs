@@ -2,7 +2,7 @@
 // the objects, children, components and inspector values that the scripts look up (art left blank),
 // starts at Select, plays frames at 60 a second and takes the player's input from standard input:
 //   down KEY | up KEY            press or release Q, W, Space or Escape
-//   call OBJECT METHOD [X Y]     what a UI button, a touch or an animation event does, in the next frame
+//   call OBJECT METHOD [X Y]     what a UI button, a touch or an animation event does, in a frame of its own
 //   wait SECONDS                 plays frames for that long
 //   show                         prints the scene, each active object with its position, texts and sprites
 using System;

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static float Distance(Vector2 a, Vector2 b) => Vector3.Distance(a, b);
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -155,7 +154,6 @@ namespace UnityEngine
         Vector3 angles;
         internal List<Transform> children = new List<Transform>();
         public Transform parent { get; internal set; }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         /// <summary>Each angle in [0, 360), as Unity hands them out.</summary>
@@ -171,7 +169,7 @@ namespace UnityEngine
             set => localEulerAngles = parent == null ? value : new Vector3(value.x, value.y, value.z - parent.eulerAngles.z);
         }
 
-        public Vector3 lossyScale => parent == null ? localScale : Scaled(localScale, parent.lossyScale, false);
+        Vector3 lossyScale => parent == null ? localScale : Scaled(localScale, parent.lossyScale, false);
 
         public Vector3 position
         {
@@ -275,7 +273,7 @@ namespace UnityEngine
         public static TextWriter Out = Console.Out;
         /// <summary>Builds the named scene's objects; called on each scene load.</summary>
         public static Action<string> Build;
-        public const float FrameTime = 1f / 60;
+        const float FrameTime = 1f / 60;
         const float Gravity = -9.81f;
         internal static string scene, pending;
         internal static int frame;
