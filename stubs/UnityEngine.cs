@@ -179,7 +179,7 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent)
         {
-            if (parent == null) Host.roots.Remove(gameObject); else parent.children.Remove(this);
+            Detach();
             parent = newParent;
             newParent.children.Add(this);
         }
