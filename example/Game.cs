@@ -159,19 +159,17 @@ public static class Game
         New("鞭炮", 0, 2, arm.transform);
         手 hand = arm.AddComponent<手>();
         hand.boomfx = Prefab("爆炸");
-        GameObject vat = Prefab("破水缸");
-        vat.AddComponent<水缸>();
+        GameObject vat = Prefab<水缸>("破水缸").gameObject;
         for (int i = 0; i < 5; i++)
         {
             New("碎片" + i, 0, 0, vat.transform).AddComponent<Rigidbody2D>();
         }
-        GameObject barrel = Prefab("破木桶");
-        barrel.AddComponent<飞桶>();
-        GameObject dung = Prefab("破牛粪");
-        dung.AddComponent<粪便>().s粪便 = New("s粪便", 0, 0, dung.transform, false);
+        GameObject barrel = Prefab<飞桶>("破木桶").gameObject;
+        粪便 dung = Prefab<粪便>("破牛粪");
+        dung.s粪便 = New("s粪便", 0, 0, dung.transform, false);
         hand.所有物品 = new List<目标物>
         {
-            Target("水缸", 5, -3, vat), Target("木桶", 9, -2, barrel), Target("牛粪", 13, -1, dung),
+            Target("水缸", 5, -3, vat), Target("木桶", 9, -2, barrel), Target("牛粪", 13, -1, dung.gameObject),
         };
         hand.所有物品[2].屏粪 = New("屏粪", 0, 0, null, false);
     }
@@ -181,7 +179,7 @@ public static class Game
         GameObject center = New("GameCenter3");
         center.AddComponent<AudioSource>().clip = new AudioClip { name = "收钱" };
         GameCenter3 game = center.AddComponent<GameCenter3>();
-        game.Hand = New("递红包的手", -5.95f, 0.09f);
+        game.Hand = New("递红包的手");
         game.Hand.transform.localPosition = new Vector3(-5.95f, 0.09f, -7.23f);
         New("红包", 0.2f, 0, game.Hand.transform);
         New("量点", 0, 0, game.Hand.transform);
@@ -190,8 +188,7 @@ public static class Game
         game.Woman.AddComponent<Animator>();
         game.Woman.AddComponent<大妹>();
         New("大妹的手", -0.913f, 0.114f, game.Woman.transform);
-        game.完美 = Prefab("完美");
-        game.完美.AddComponent<完美>();
+        game.完美 = Prefab<完美>("完美").gameObject;
         game.完美.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
         game.钱 = New("钱", 0, 0, null, false);
         Label("钱数", game.钱.transform);
@@ -207,14 +204,8 @@ public static class Game
         扫把 sweeper = broom.AddComponent<扫把>();
         sweeper.audioSource = broom.AddComponent<AudioSource>();
         sweeper.audioSource.clip = new AudioClip { name = "音乐" };
-        sweeper.rabish = new List<GameObject>();
-        foreach (string name in new[] { "瓜子皮", "果皮", "纸屑", "鞭炮屑" })
-        {
-            sweeper.rabish.Add(Prefab(name));
-            sweeper.rabish[sweeper.rabish.Count - 1].AddComponent<rubbish>();
-        }
-        sweeper.rabish.Add(Prefab("福"));
-        sweeper.rabish[4].AddComponent<福>();
+        sweeper.rabish = new[] { "瓜子皮", "果皮", "纸屑", "鞭炮屑" }.Select(name => Prefab<rubbish>(name).gameObject)
+            .Append(Prefab<福>("福").gameObject).ToList();
         sweeper.出现时间 = Enumerable.Range(0, 110).Select(i => 1 + i * 0.5f).ToList();
         GameObject foot = New("脚", 4, -2);
         foot.AddComponent<SpriteRenderer>();
@@ -242,6 +233,8 @@ public static class Game
         Host.Prefab(prefab);
         return prefab;
     }
+
+    static T Prefab<T>(string name) where T : Component => Prefab(name).AddComponent<T>();
 
     /// <summary>A menu panel, inactive, whose child <paramref name="slot"/> holds the time Text.</summary>
     static void Panel(Transform menu, string name, int slot)
