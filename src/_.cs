@@ -23,11 +23,11 @@ public class 手 : MonoBehaviour
     {
         if ( touchdown)
         {
-            isthrow = true;
-            // Throwing stops a second charge from starting while one is running. Releasing clears
-            // it, which ends the charge loop and fires.
+            // Throwing stops a second charge from starting while one is running or the button is still
+            // held after a throw at full power. Releasing clears it, which ends the charge loop and fires.
             if (!Throwing)
             {
+                isthrow = true;
                 StartCoroutine(用力()); 
             }
         }
@@ -65,7 +65,6 @@ public class 手 : MonoBehaviour
         bullet.transform.DOScale(0.2f, 1);
         StartCoroutine(发射(bullet,trowpower));
         // Resets for the next charge. Clearing isthrow resumes the swing.
-        Throwing = false;
         isthrow = false;
         trowpower = 0;
         // The held object is hidden for 0.6 s, so the throw reads as leaving the hand.
@@ -112,7 +111,6 @@ public class 手 : MonoBehaviour
         GameObject sfx = Instantiate(boomfx);//爆炸动画
         sfx.transform.position = new Vector3(bullet.transform.position.x, bullet.transform.position.y, -20);
         Destroy(sfx,0.2f);
-        trowpower = 0;
         Destroy(bullet);
         // Clearing every target loads scene twopass.
         if (所有物品.Count <= 0)

@@ -64,7 +64,8 @@ public class rubbish : MonoBehaviour
             {
                 break;
             }
-            yield return new WaitForSeconds(Time.deltaTime);
+            // Waiting one frame, not deltaTime seconds, checks every frame's one-frame key press.
+            yield return null;
         }
     }
     IEnumerator 被踢()

@@ -73,6 +73,26 @@ public class LevelTwoTests : Play
         Assert.NotNull(GameObject.Find("牛粪"));
     }
 
+    [Fact]
+    public void HoldingPastFullPowerThrowsOnceAndTheArmSwingsOnUntilTheRelease()
+    {
+        Run("call 手 PressDown", "wait 6");
+        Assert.Single(output.ToString().Split("距离:")[1..]);
+        float held = Angle;
+        Run("wait 0.1");
+        Assert.NotEqual(held, Angle);
+        Run("call 手 PressUp", "call 手 PressDown", "wait 0.5");
+        Assert.True(Arm.localScale.y > 0.6f);
+    }
+
+    [Fact]
+    public void AChargeStartedWhileTheLastThrowFliesKeepsItsPower()
+    {
+        Run("call 手 PressDown", "wait 0.5", "call 手 PressUp", "wait 0.3");
+        Run("call 手 PressDown", "wait 1.2", "call 手 PressUp", "wait 1.75");
+        Assert.Null(GameObject.Find("木桶"));
+    }
+
     [Theory]
     [InlineData(6, -3, "水缸")]
     [InlineData(8, -2, "木桶")]
