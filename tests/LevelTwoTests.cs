@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -77,7 +78,7 @@ public class LevelTwoTests : Play
     public void HoldingPastFullPowerThrowsOnceAndTheArmSwingsOnUntilTheRelease()
     {
         Run("call 手 PressDown", "wait 6");
-        Assert.Single(output.ToString().Split("距离:")[1..]);
+        Assert.Single(Regex.Matches(output.ToString(), "距离:"));
         float held = Angle;
         Run("wait 0.1");
         Assert.NotEqual(held, Angle);
