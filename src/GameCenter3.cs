@@ -50,7 +50,7 @@ public class GameCenter3 : MonoBehaviour
     /// values stay, but nowlevel keeps counting. With the single entry (2, 1.5), the first refusal
     /// sets a 2 s trip at 1.5x, and later refusals change nothing.
     /// </summary>
-    private void SetAnimalSpeed()//每次拒绝都会变快
+    private void SetAnimationSpeed()//每次拒绝都会变快
     {
         if (nowlevel < 所有速度数据.Count)
         {
@@ -126,7 +126,7 @@ public class GameCenter3 : MonoBehaviour
                 tweener = Hand.transform.DOMove(new Vector3(-5.95f, 0.09f, -7.23f), RedPacketSpeed-1).SetEase(Ease.Linear);
                 Woman.GetComponent<Animator>().Play("refuse",0,0);
                 print("refuse");
-                SetAnimalSpeed();
+                SetAnimationSpeed();
                 // Blocks the outer loop so the next packet only starts once the hand is back.
                 yield return tweener.WaitForCompletion();//等待动画加载完成是为了阻止外循环
             }

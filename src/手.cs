@@ -126,19 +126,19 @@ public class 手 : MonoBehaviour
     public 目标物 GetNearest(Vector3 pos)
     {
         目标物 目标 = null;
-        foreach (var variable in 所有物品)//找到最近的，
+        foreach (var 物品 in 所有物品)//找到最近的，
         {
-            if (!variable.isdestroy)
+            if (!物品.isdestroy)
             {
                 if (目标 == null)
                 {
-                    目标 = variable;
+                    目标 = 物品;
                 }
                 else
                 {
-                    if (Vector2.Distance(variable.transform.position, pos) < Vector2.Distance(目标.transform.position, pos))
+                    if (Vector2.Distance(物品.transform.position, pos) < Vector2.Distance(目标.transform.position, pos))
                     {
-                        目标 = variable;
+                        目标 = 物品;
                     }
                 }
             }

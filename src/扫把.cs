@@ -11,7 +11,7 @@ public class 扫把 : MonoBehaviour
     public List<float> 出现时间;
     public AudioSource audioSource;
     private int showid = 4;
-    private int kkk;
+    private int sweepcount;
 
     // Use this for initialization
     void Start()
@@ -44,7 +44,7 @@ public class 扫把 : MonoBehaviour
         yield return tweener.WaitForCompletion();
         // The first 109 sweeps pick randomly from rabish[0..3]. After that, entries from index 4
         // appear in order, one per sweep, so rabish must hold enough items.
-        if (kkk < 109)
+        if (sweepcount < 109)
         {
             垃圾(-1);
         }
@@ -54,7 +54,7 @@ public class 扫把 : MonoBehaviour
             showid++;
         }
 
-        kkk++;
+        sweepcount++;
         // Swings back without waiting, so the next sweep can overlap it.
         transform.DORotate(new Vector3(0, 0, -6f), 0.3f);
     }
