@@ -132,7 +132,7 @@ public class GameCenter3 : MonoBehaviour
             }
            
         }
-        钱.gameObject.SetActive(true);
+        钱.SetActive(true);
         钱.transform.GetChild(0).gameObject.GetComponent<Text>().text = Money + "元";
         钱.transform.GetChild(0).gameObject.GetComponent<RectTransform>().DOScale(new Vector3(1.2f,1.2f,1.2f),3);
         GetComponent<AudioSource>().Play();

@@ -43,7 +43,8 @@ public class 手 : MonoBehaviour
         while (Throwing)
         {
 
-            // Power caps at 1, reached after about one second of holding.
+            // Power caps at 1 after 50 waits of one fixed step; at 60 frames a second each wait
+            // takes two frames, so that is about 1.7 s of holding.
             if (trowpower >= 1)
             {
                 break;
@@ -104,7 +105,7 @@ public class 手 : MonoBehaviour
         所有物品.Remove(wupin);
         if (wupin != null)//如果距离小于2m
         {
-            wupin.GetComponent<目标物>().破坏();
+            wupin.破坏();
             
         }
 
